@@ -1,7 +1,5 @@
 using System ;
 using System.Windows.Forms ;
-using PTReportGenerator.Code ;
-using TriStateTreeView ;
 using System.Xml.XPath ;
 namespace PTReportGenerator
 {

@@ -324,7 +324,7 @@ namespace PTReportGenerator
 			if(myTargetTree.Nodes.Find("10.1.1 - Total Strip Required Rebar", true).Length > 0)
 				GetDocument().Sec_10_1_1 = true;
 
-			if(myTargetTree.Nodes.Find("10.1.2 - Column Strip Required Rebar)", true).Length > 0)
+			if(myTargetTree.Nodes.Find("10.1.2 - Column Strip Required Rebar", true).Length > 0)
 				GetDocument().Sec_10_1_2 = true;
 
 			if(myTargetTree.Nodes.Find("10.1.3 - Middle Strip Required Rebar", true).Length > 0)
@@ -369,7 +369,7 @@ namespace PTReportGenerator
 			if(myTargetTree.Nodes.Find("11.1.1 - Total Strip Required Rebar", true).Length > 0)
 				GetDocument().Sec_11_1_1 = true;
 
-			if(myTargetTree.Nodes.Find("11.1.2 - Column Strip Required Rebar)", true).Length > 0)
+			if(myTargetTree.Nodes.Find("11.1.2 - Column Strip Required Rebar", true).Length > 0)
 				GetDocument().Sec_11_1_2 = true;
 
 			if(myTargetTree.Nodes.Find("11.1.3 - Middle Strip Required Rebar", true).Length > 0)

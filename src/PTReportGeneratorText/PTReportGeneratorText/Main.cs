@@ -21,7 +21,7 @@ namespace PTReportGenerator
 
             if (bRunData)
             {
-                new MainForm(NewDocument);
+                Application.Run(new ReportGenerator(NewDocument));
             }
         }
 

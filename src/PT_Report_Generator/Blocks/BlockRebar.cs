@@ -307,12 +307,12 @@ namespace PTReportGenerator
                             {
                                 if (concise)
                                 {
-                                    if (GetDocument().Sec_10_2_2)
+                                    if (IsRedistributed() ? GetDocument().Sec_11_2_2 : GetDocument().Sec_10_2_2)
                                         WriteBlock93Concise(TopSteel, BotSteel, "2 Total Strip Steel Disposition");
                                 }
                                 else
                                 {
-                                    if (GetDocument().Sec_10_2_2)
+                                    if (IsRedistributed() ? GetDocument().Sec_11_2_2 : GetDocument().Sec_10_2_2)
                                         WriteBlock93(TopSteel, BotSteel, "2 Total Strip Steel Disposition");
                                 }
                             }

@@ -240,7 +240,7 @@ namespace PTReportGenerator
                    
                     Directory.SetCurrentDirectory(myOutDir);
                     ProcessBlocks(true);
-                    myProcess = Process.Start("\"" + GetDocument().ProgramFolder + "Report\\adptrgexe\"", "\"" + 
+                    myProcess = Process.Start(GetDocument().ProgramFolder + "Report\\adptrgexe", "\"" + 
                         mySaveDialog.FileName + "\"");
                     myProcess.WaitForExit();
                     ReportView(mySaveDialog.FileName);

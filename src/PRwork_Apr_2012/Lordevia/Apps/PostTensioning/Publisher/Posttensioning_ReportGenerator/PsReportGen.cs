@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 
-using CommonLibrary;
 
 
 namespace PTReportGenerator
@@ -631,7 +630,7 @@ namespace PTReportGenerator
           {
             if(loadCombination.Draw)
             {
-              myProcess=Process.Start(GetDocument().ProgramFolder+"BuildSum.exe ",GetDocument().PathName+"\\"+" /4");
+              myProcess=Process.Start(GetDocument().ProgramFolder+"BuildSum.exe",GetDocument().PathName+"\\"+" /4");
               myProcess.WaitForExit();
               if(myProcess!=null)
               {
