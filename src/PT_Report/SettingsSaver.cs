@@ -322,7 +322,7 @@ namespace PTReportGenerator
             string pattern = "</ROOT>";
             settingsXML = settingsXML.Replace(pattern, "");
 
-            string cachedFile = di1.FullName + "\\cached.xml";
+            string cachedFile = di1.FullName + "\\Cached.xml";
             XmlTextReader cachedReader = new XmlTextReader(cachedFile);
             cachedReader.XmlResolver = null;
             DataSet newDs = new DataSet();

@@ -552,7 +552,7 @@ namespace PTReportGenerator
             OpenDialog.Filter = "*.rtf|*.rtf";
             if (OpenDialog.ShowDialog() == DialogResult.OK)
             {
-                myProcess = System.Diagnostics.Process.Start(OpenDialog.FileName.ToString());
+                myProcess = System.Diagnostics.Process.Start("winword.EXE", "\"" + OpenDialog.FileName + "\"");
                 if (myProcess != null)
                 {
                     myProcess.WaitForExit();
