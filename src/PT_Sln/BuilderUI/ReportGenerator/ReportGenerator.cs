@@ -756,7 +756,7 @@ namespace PTReportGenerator
             myList.Clear();
 
             string filename = "";
-            filename = GetDocument().ArgumentList[0] + "\\PTFRC3.DAT";
+            filename = GetDocument().ArgumentList[0] + "\\ptfrc3.dat";
             if (!File.Exists(filename)) return false;
             string myFileName = filename;
             StreamReader calcsFile = new StreamReader(myFileName);
