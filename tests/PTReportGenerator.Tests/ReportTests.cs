@@ -203,8 +203,11 @@ namespace PTReportGenerator.Tests
         {
             ReportGenerator form = Open("Slab2Way");
             Press(Source(form), Node(Source(form), "14 - Deflections"));
+            Press(Source(form), Node(Source(form), "11 - Mild Steel (Redistributed)"));
             string script = Script(form);
-            Printed(script, "14.1 Maximum Span Deflections", "-0.21(1371)");
+            Printed(script, "14.1 Maximum Span Deflections", "-0.21(1371)",
+                "11.2.2 Total Strip Steel Disposition", "3 5  BOT 7.20 4 #5 9.60");
+            Assert.DoesNotContain("10.2.2 Total Strip Steel Disposition", script);
             Assert.DoesNotContain("7.1 Tendon Profile", script);
             Assert.DoesNotContain("TABLE OF CONTENT:", script);
             Assert.Contains("~FIRST_HEADERSCRIPT_BEGIN", script);
