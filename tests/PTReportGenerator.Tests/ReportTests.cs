@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using Xunit;
 using static PTReportGenerator.Tests.Sample;
 
@@ -230,9 +229,7 @@ namespace PTReportGenerator.Tests
             Assert.StartsWith("{\\rtf", rtf);
             Assert.Contains("33.1 Moment Capacity and Demand Moment", rtf);
             Assert.Contains("SERVICE_1", File.ReadAllText(Path.Combine(folder, "BeamRC.grf")));
-            for (int i = 0; i < 50 && !(File.Exists(WinwordLog) && File.ReadAllText(WinwordLog).Contains(report)); i++)
-                Thread.Sleep(100);
-            Assert.Contains("asked to open " + report + ".rtf (an RTF document)", File.ReadAllText(WinwordLog));
+            Assert.Contains("asked to open " + report + ".rtf (an RTF document)", Opened(report + ".rtf"));
         }
     }
 }

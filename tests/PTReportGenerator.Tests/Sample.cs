@@ -120,6 +120,14 @@ namespace PTReportGenerator.Tests
             }
         }
 
+        /// <summary>What the word processor stand-in logged, once it has been asked to open the report.</summary>
+        public static string Opened(string report)
+        {
+            for (int i = 0; i < 50 && !(File.Exists(WinwordLog) && File.ReadAllText(WinwordLog).Contains(report)); i++)
+                System.Threading.Thread.Sleep(100);
+            return File.Exists(WinwordLog) ? File.ReadAllText(WinwordLog) : "";
+        }
+
         /// <summary>Every name in a tree, depth first.</summary>
         public static List<string> Names(TreeNodeCollection nodes)
         {

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -10,13 +9,6 @@ namespace PTReportGenerator.Tests
     /// <summary>Jobs 5 and 6: viewing a report in the word processor; company information.</summary>
     public class ViewAndCompanyTests
     {
-        static string Opened(string report)
-        {
-            for (int i = 0; i < 50 && !(File.Exists(WinwordLog) && File.ReadAllText(WinwordLog).Contains(report)); i++)
-                Thread.Sleep(100);
-            return File.Exists(WinwordLog) ? File.ReadAllText(WinwordLog) : "";
-        }
-
         [Fact]
         public void ReportOpensInTheWordProcessor()
         {
