@@ -40,6 +40,8 @@ namespace PTReportGenerator
                 return;
             }
 
+            if (!GetDocument().Sec_33) { return; }
+
             //Main section
             GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 10, 1, 0, 1, 0);
             GeneralDataBlock.WriteBlankLine(1);

@@ -210,6 +210,7 @@ namespace PTReportGenerator.Tests
             Assert.DoesNotContain("7.1 Tendon Profile", script);
             Assert.DoesNotContain("TABLE OF CONTENT:", script);
             Assert.Contains("~FIRST_HEADERSCRIPT_BEGIN", script);
+            Assert.DoesNotContain("33 - Investigation Mode", Script(Open("BeamRC")));
         }
 
         [Fact]
