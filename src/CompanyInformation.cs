@@ -31,21 +31,30 @@ namespace PTReportGenerator
 
 		private void buttonBrowse_Click(object sender, EventArgs e)
 		{
-			OpenFileDialog myDialog = new OpenFileDialog();
-			myDialog.Filter = "*.bmp|*.bmp|*.*|*.*";
-			if (myDialog.ShowDialog() == DialogResult.OK)
+			using (OpenFileDialog myDialog = new OpenFileDialog())
 			{
-				textBoxCompanyLogo.Text = myDialog.FileName;
+				myDialog.Filter = "*.bmp|*.bmp|*.*|*.*";
+				if (myDialog.ShowDialog() == DialogResult.OK)
+				{
+					textBoxCompanyLogo.Text = myDialog.FileName;
+				}
 			}
 		}
 
 		private void buttonOK_Click(object sender, EventArgs e)
 		{
-			RegistryKey RegKey = Registry.LocalMachine.CreateSubKey(RegPath);
-			RegKey.SetValue("CompanyInfo1", textBoxCompanyInfo1.Text);
-			RegKey.SetValue("CompanyInfo2", textBoxCompanyInfo2.Text);
-			RegKey.SetValue("CompanyLogo", textBoxCompanyLogo.Text);
-			RegKey.Close();
+			try
+			{
+				RegistryKey RegKey = Registry.LocalMachine.CreateSubKey(RegPath);
+				RegKey.SetValue("CompanyInfo1", textBoxCompanyInfo1.Text);
+				RegKey.SetValue("CompanyInfo2", textBoxCompanyInfo2.Text);
+				RegKey.SetValue("CompanyLogo", textBoxCompanyLogo.Text);
+				RegKey.Close();
+			}
+			catch (Exception ex) when (ex is UnauthorizedAccessException || ex is System.Security.SecurityException)
+			{
+				MessageBox.Show("Company information could not be saved: " + ex.Message);
+			}
 			myDoc.CompanyInfo1 = textBoxCompanyInfo1.Text;
 			myDoc.CompanyInfo2 = textBoxCompanyInfo2.Text;
 			myDoc.CompanyLogo = textBoxCompanyLogo.Text;

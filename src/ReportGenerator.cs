@@ -497,19 +497,19 @@ namespace PTReportGenerator
 			}
 
 
-			if (this.GetDocument().Sec_10_3 || !this.GetDocument().PrintStatus) 
+			if ((this.GetDocument().Sec_10_3 || !this.GetDocument().PrintStatus) && this.GetDocument().Sec_10)
 			{
 				tNodeNonTrivialThirdLevel = new TreeNode();
 				SetName(tNodeNonTrivialThirdLevel, "10.3 - Base Reinforcement");
 				this.mySourceTree.Nodes["Tabular Reports - Compact"].Nodes["10 - Mild Steel (No Redistribution)"].Nodes.Add(tNodeNonTrivialThirdLevel);
 			}
-			if (this.GetDocument().Sec_10_3_1 || !this.GetDocument().PrintStatus) 
+			if ((this.GetDocument().Sec_10_3_1 || !this.GetDocument().PrintStatus) && this.GetDocument().Sec_10)
 			{
 				tNodeNonTrivialForthLevel = new TreeNode();
 				SetName(tNodeNonTrivialForthLevel, "10.3.1 - Isolated bars");
 				this.mySourceTree.Nodes["Tabular Reports - Compact"].Nodes["10 - Mild Steel (No Redistribution)"].Nodes["10.3 - Base Reinforcement"].Nodes.Add(tNodeNonTrivialForthLevel);
 			}
-			if (this.GetDocument().Sec_10_3_2 || !this.GetDocument().PrintStatus) 
+			if ((this.GetDocument().Sec_10_3_2 || !this.GetDocument().PrintStatus) && this.GetDocument().Sec_10)
 			{
 				tNodeNonTrivialForthLevel = new TreeNode();
 				SetName(tNodeNonTrivialForthLevel, "10.3.2 - Mesh Reinforcement");

@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # The analysis program's part, played by a plain stand-in: it builds PTReportGenerator, lays out the
-# program folder the analysis program's install would have (ReportSettings.xml, Report/adptrgexe,
+# program folder the analysis program's install would have (ReportSettings.xml, Report/adptrg.exe,
 # BuildSum.exe) and its registry keys (HKLM\SOFTWARE\ADAPT\DRALERO and ADAPTPT, as a Mono registry
 # under MONO_REGISTRY_PATH), copies a sample model to a scratch folder and starts
 #   PTReportGenerator.exe <model folder> <model name>
@@ -15,7 +15,7 @@ program=$home/program
 dotnet build "$stubs/../src/PTReportGenerator.csproj" -o "$program" -nologo -v q
 dotnet build "$stubs/adptrgexe/adptrgexe.csproj" -o "$home/adptrgexe" -nologo -v q
 mkdir -p "$program/Report"
-cp "$home/adptrgexe/adptrgexe.exe" "$program/Report/adptrgexe"
+cp "$home/adptrgexe/adptrgexe.exe" "$program/Report/adptrg.exe"
 cp "$stubs/programs/BuildSum.exe" "$program/"
 reg=$home/registry/LocalMachine/software/adapt
 mkdir -p "$reg/dralero" "$reg/adaptpt"

@@ -47,7 +47,7 @@ namespace PTReportGenerator
 
                 DataLines = ReadBlockData("SPAN", 1, "--", FileName);
 
-                if ((DataLines != null) && (DataLines.Count > 0) && (GetDocument().PrintStatus))
+                if ((DataLines != null) && (GetDocument().PrintStatus))
                 {
                     WriteBlock(DataLines);
                 }

@@ -81,6 +81,7 @@ namespace PTReportGenerator
             }
 
             BlockFileName = GetDocument().ArgumentList[0].Trim() + "\\compiled_load.int";
+            if (File.Exists(BlockFileName) == false) return;
 
             DataLines = ReadBlockData("3.2 -",2, "--", BlockFileName);
             if (DataLines != null && DataLines.Count > 0)

@@ -247,6 +247,11 @@ namespace PTReportGenerator
             string line;
             bool check = false;
 
+            if (!File.Exists(FileName))
+            {
+                return DataList;
+            }
+
             myReader = new StreamReader(FileName);
 
             while (!myReader.EndOfStream)
@@ -296,7 +301,7 @@ namespace PTReportGenerator
             {
                 testline = DataList[i];
 
-                if (testline.Trim().ToUpper().StartsWith(EndOfBlockString))
+                if (testline.Trim().ToUpper().StartsWith(EndOfBlockString.ToUpper()))
                 {
                     DataList.RemoveRange(i, DataList.Count - i);
                     break;

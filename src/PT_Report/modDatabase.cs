@@ -208,7 +208,7 @@ namespace PTReportGenerator
         {
             List<string> p = new List<string>();
             string[] split;
-            StreamReader reader;
+            StreamReader reader = null;
             string str;
             string[] stringSeparators = new string[] { " " };
             string[] words;
@@ -319,6 +319,8 @@ namespace PTReportGenerator
             }
             catch
             {
+                if (reader != null)
+                    reader.Close();
                 Console.Beep();
                 System.Windows.Forms.MessageBox.Show("No results available. You must execute analysis first.");
                 success = false;
@@ -564,6 +566,7 @@ namespace PTReportGenerator
 
                 LoadCombinations.Add(NewCombo);
             }
+            sr.Close();
             CLoadCombination LCCa = new CLoadCombination();
             LCCa.Name = "Envelope";
             LCCa.Category = "Envelope";
@@ -596,6 +599,7 @@ namespace PTReportGenerator
             }
 
             MyStr = sr.ReadLine();
+            sr.Close();
             prmList = MyStr.Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
             InvestigationMode = int.Parse(prmList[4]);
         }

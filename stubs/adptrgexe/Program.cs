@@ -1,6 +1,6 @@
-// Stand-in for the analysis program's RTF converter (adptrgexe). It is NOT the real one.
+// Stand-in for the analysis program's RTF converter (Report\adptrg.exe). It is NOT the real one.
 // PTReportGenerator writes a "report script" (GeneralDataBlock.cs and the Block classes) and runs
-// "<program folder>/Report/adptrgexe <script>". This program reads that script and replaces the
+// "<program folder>/Report/adptrg.exe <script>". This program reads that script and replaces the
 // file with a plain RTF document of the same name: text blocks in the font style set before them,
 // page breaks, ~DATA_TAB tables, headers and footers (first-page ones too), and a one-line
 // placeholder such as "[picture: PT - Fr.wmf]" for each picture. A script it cannot read is left
@@ -121,7 +121,6 @@ namespace adptrgexe
                         break;
                     case "~PAGEBREAK": if (myTarget == myBody) myPageBreak = true; break;
                     case "~DATA_TAB": ReadTable(); break;
-                    case "~END_DATA_TAB": break;    // an empty table can leave this alone (InsertSection10_3)
                     case "~DATA_BITMAP": ReadBitmap(); break;
                     case "": break;
                     default: Console.Error.WriteLine("adptrgexe: line " + myPos + " ignored: " + myTag); break;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 using Xunit;
 using static PTReportGenerator.Tests.Sample;
 
@@ -197,6 +198,36 @@ namespace PTReportGenerator.Tests
                 "Legend (30):", " Stress                                  : Maximum stress");
         }
 
+        static void Replace(string file, string oldText, string newText)
+        {
+            File.WriteAllText(file, File.ReadAllText(file).Replace(oldText, newText));
+        }
+
+        [Fact]
+        public void UnusualRowsKeepTheirTables()
+        {
+            string script;
+            using (new DialogAnswerer())
+            {
+                ReportGenerator form = Open("Slab2Way", folder =>
+                {
+                    Replace(Path.Combine(folder, "stress.dat"), "3 - SPAN = 2", "2 - SPAN = 2");
+                    Replace(Path.Combine(folder, "punout_compact.dat"), " 3 4.00 9.00 14.00 19.00", " 1 Not checked\n 4");
+                    Replace(Path.Combine(folder, "Slab2Way_unb.und"), " 3 0.60 0.60 3.50 3.50 -18.60", " 32 0.60 0.60 3.50 3.50 -18.60");
+                    Replace(Path.Combine(folder, "Slab2Way.ADB"), "RSPAN_", "OTHER_");
+                });
+                CheckAll(form);
+                script = Script(form).Replace("\r", "");
+            }
+            Printed(script,
+                "27 - DETAILED STRESSES", "1.00 28.00 408 316 -571 -663\n",
+                "13.3 Punching Shear Reinforcement", "\n1 --- --- ^ ^ ^ ^ ^ ^ ^ ^\n4 ^ ^ ^ ^ ^ ^ ^ ^ ^ ^\n",
+                "32.1 Unbalanced Moment Reinforcement - No Redistribution", "32 0.60 0.60 3.50 3.50 -18.60",
+                "32 0.60 0.60 3.50 3.50 -18.60", "4 0.60 0.00 3.50 0.00 -42.30");
+            Assert.Equal(script.Split(new[] { "~DATA_TAB" }, StringSplitOptions.None).Length,
+                script.Split(new[] { "~END_DATA_TAB" }, StringSplitOptions.None).Length);
+        }
+
         [Fact]
         public void UncheckedSectionsAreLeftOut()
         {
@@ -221,7 +252,11 @@ namespace PTReportGenerator.Tests
             Press(Source(form), Node(Source(form), "Tabular Reports - Detailed"));
             Press(Source(form), Node(Source(form), "Graphical Reports"));
             string report = Path.Combine(folder, "beam report");
-            using (DialogAnswerer dialogs = new DialogAnswerer(dialog => ChooseFile(dialog, report)))
+            using (DialogAnswerer dialogs = new DialogAnswerer(dialog =>
+            {
+                if (!ChooseFile(dialog, report)) dialog.DialogResult = DialogResult.OK;
+                return true;
+            }))
             {
                 Call(form, "GenerateReport_Click_1", null, null);
                 Assert.Empty(dialogs.Messages.FindAll(message => message != "Save As"));
@@ -229,7 +264,7 @@ namespace PTReportGenerator.Tests
             string rtf = File.ReadAllText(report + ".rtf");
             Assert.StartsWith("{\\rtf", rtf);
             Assert.Contains("33.1 Moment Capacity and Demand Moment", rtf);
-            Assert.Contains("SERVICE_1", File.ReadAllText(Path.Combine(folder, "BeamRC.grf")));
+            Assert.Contains("BeamRC.grf: SERVICE_1", File.ReadAllText(Path.Combine(folder, "buildsum.log")));
             Assert.Contains("asked to open " + report + ".rtf (an RTF document)", Opened(report + ".rtf"));
         }
     }

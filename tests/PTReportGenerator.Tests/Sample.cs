@@ -11,7 +11,7 @@ namespace PTReportGenerator.Tests
 {
     /// <summary>
     /// Lays out what the analysis program's install gives the report generator, once per test run, in a scratch folder:
-    /// the program folder (ReportSettings.xml, Report/adptrgexe, BuildSum.exe), its registry keys, and the stand-ins on PATH.
+    /// the program folder (ReportSettings.xml, Report/adptrg.exe, BuildSum.exe), its registry keys, and the stand-ins on PATH.
     /// Opens a sample model from stubs/models the way Program.Main does, and reaches the form's private parts.
     /// </summary>
     static class Sample
@@ -29,7 +29,7 @@ namespace PTReportGenerator.Tests
             Stubs = Path.Combine(dir, "stubs");
             Directory.CreateDirectory(Path.Combine(ProgramFolder, "Report"));
             File.Copy(Path.Combine(Bin, "ReportSettings.xml"), Path.Combine(ProgramFolder, "ReportSettings.xml"));
-            File.Copy(Path.Combine(Bin, "adptrgexe.exe"), Path.Combine(ProgramFolder, "Report", "adptrgexe"));
+            File.Copy(Path.Combine(Bin, "adptrgexe.exe"), Path.Combine(ProgramFolder, "Report", "adptrg.exe"));
             File.Copy(Path.Combine(Stubs, "programs", "BuildSum.exe"), Path.Combine(ProgramFolder, "BuildSum.exe"));
             string adapt = Path.Combine(Scratch, "registry", "LocalMachine", "software", "adapt");
             Directory.CreateDirectory(Path.Combine(adapt, "adaptpt"));
@@ -41,20 +41,21 @@ namespace PTReportGenerator.Tests
             Environment.SetEnvironmentVariable("WINWORD_LOG", WinwordLog);
         }
 
-        /// <summary>A fresh copy of a sample model, as the analysis program leaves it.</summary>
+        /// <summary>A fresh copy of a sample model, as the analysis program leaves it, in a folder whose path holds a space.</summary>
         public static string Model(string name)
         {
-            string folder = Path.Combine(Scratch, "models", Guid.NewGuid().ToString("N"), name);
+            string folder = Path.Combine(Scratch, "models", Guid.NewGuid().ToString("N") + " copy", name);
             Directory.CreateDirectory(folder);
             foreach (string file in Directory.GetFiles(Path.Combine(Stubs, "models", name)))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             return folder;
         }
 
-        /// <summary>Program.Main's start: the document read from the model, then the form.</summary>
-        public static ReportGenerator Open(string name)
+        /// <summary>Program.Main's start: the document read from the model, then the form. A change, where given, is made to the model's files first.</summary>
+        public static ReportGenerator Open(string name, Action<string> change = null)
         {
             string folder = Model(name);
+            if (change != null) change(folder);
             CDoc doc = new CDoc(new[] { folder, name });
             if (!doc.ReadModelGeneralData()) throw new InvalidOperationException("model not read: " + folder);
             return new ReportGenerator(doc);

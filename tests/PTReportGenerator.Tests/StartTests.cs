@@ -30,6 +30,42 @@ namespace PTReportGenerator.Tests
         }
 
         [Fact]
+        public void ModelWithoutSomeResultFilesOpensAndPrints()
+        {
+            ReportGenerator slab = Open("Slab2Way", folder =>
+            {
+                foreach (string file in new[] { "crebar1.dat", "rebarlen.dat", "compiled_load.int", "ptfrc4.dat" })
+                    File.Delete(Path.Combine(folder, file));
+            });
+            var offered = Names(Source(slab).Nodes);
+            Assert.Contains("3.1 - Loading As Appears in User's Input Screen", offered);
+            Assert.Contains("7.3 - Tendon Extents and Stressing Conditions", offered);
+            Assert.DoesNotContain("3.2 - Compiled Loads", offered);
+            Assert.DoesNotContain("7.4 - Required Minimum Post-Tensioning Forces", offered);
+            Assert.DoesNotContain("10.3 - Base Reinforcement", offered);
+            Press(Source(slab), Node(Source(slab), "Tabular Reports - Compact"));
+            string script = Script(slab);
+            Assert.Contains("3.1 Loading As Appears in User's Input Screen", script);
+            Assert.Contains("7.3 Tendon Extents and Stressing Conditions", script);
+            Assert.EndsWith("@@@EOF@@@", script.TrimEnd());
+        }
+
+        [Fact]
+        public void ModelFilesAreReleasedAfterStart()
+        {
+            foreach (string model in new[] { "Slab2Way", "BeamRC" })
+            {
+                string folder = Model(model);
+                Assert.True(new CDoc(new[] { folder, model }).ReadModelGeneralData());
+                foreach (string file in new[] { model + ".bsm", "rcagen.inp" })
+                {
+                    if (File.Exists(Path.Combine(folder, file)))
+                        File.Open(Path.Combine(folder, file), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+                }
+            }
+        }
+
+        [Fact]
         public void FolderWithoutResultsIsRefused()
         {
             string empty = Path.Combine(Scratch, "empty");

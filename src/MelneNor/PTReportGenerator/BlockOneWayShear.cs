@@ -252,6 +252,7 @@ namespace PTReportGenerator
                 if (Line.Trim().Contains("888") && Line.Trim().Contains("910")) { break; }
             }
             Line = myReader.ReadLine();
+            myReader.Close();
             CodeType = int.Parse(Line);
             if (CodeType == 2) { return true; } else { return false; }
         }

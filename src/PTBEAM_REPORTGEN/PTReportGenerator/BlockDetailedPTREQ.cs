@@ -244,6 +244,8 @@ namespace PTReportGenerator
 
                 if (GetDocument().RightCL == 1)
                     S1 = "SPAN^" + GetDocument().nSpan.ToString();
+                else if (GetDocument().LeftCL == 1 && GetDocument().nSpan == 1)
+                    S1 = "CL";
                 else
                     S1 = "SPAN^" + (GetDocument().nSpan - 1).ToString();
                 if (GetDocument().RightCL == 1)

@@ -114,7 +114,7 @@ namespace PTReportGenerator
                 }
             }
 
-            if (GetDocument().PrintStatus == true)
+            if (GetDocument().PrintStatus == true && GetDocument().Sec_8 == true)
             {
                 TextLines.Clear();
                 if (GetDocument().FOS == 2)

@@ -248,8 +248,9 @@ namespace PTReportGenerator
                 if (DataInitial.Count > 0) { A0 = DataInitial[nCount].Split(separators, StringSplitOptions.RemoveEmptyEntries); }
                 if (DataService_1.Count > 0) { A1 = DataService_1[nCount].Split(separators, StringSplitOptions.RemoveEmptyEntries); }
                 if (DataService_2.Count > 0) { A2 = DataService_2[nCount].Split(separators, StringSplitOptions.RemoveEmptyEntries); }
+                row = DataService_1.Count > 0 ? A1 : (DataInitial.Count > 0 ? A0 : A2);
 
-                GetDocument().myWriter.Write(A1[0].Trim().Replace(" ", "^") + " " + A1[1].Trim().Replace(" ", "^"));
+                GetDocument().myWriter.Write(row[0].Trim().Replace(" ", "^") + " " + row[1].Trim().Replace(" ", "^"));
 
                 tam = 2;
                 if (A0.GetLength(0) > 2)

@@ -704,6 +704,9 @@ namespace PTReportGenerator
                 if (Title.StartsWith("3"))
                     if (!GetDocument().Sec_10_2_3)
                         return;
+                if (Title.StartsWith("5"))
+                    if (!GetDocument().Sec_10_2_5)
+                        return;
                 
             }
 
@@ -717,6 +720,9 @@ namespace PTReportGenerator
                         return;
                 if (Title.StartsWith("3"))
                     if (!GetDocument().Sec_11_2_3)
+                        return;
+                if (Title.StartsWith("5"))
+                    if (!GetDocument().Sec_11_2_5)
                         return;
             }
 

@@ -156,7 +156,9 @@ namespace PTReportGenerator {
                 foreach (string temp in bmwtable) {
                     GetDocument().myWriter.WriteLine(temp);
                 }
-                GetDocument().myWriter.WriteLine("~END_DATA_TAB");
+                if (bmwtable.Count > 0) {
+                    GetDocument().myWriter.WriteLine("~END_DATA_TAB");
+                }
             }
             if (GetDocument().Sec_10_3_2 || concise) {
 
@@ -172,7 +174,9 @@ namespace PTReportGenerator {
                 foreach (string temp in cffftable) {
                     GetDocument().myWriter.WriteLine(temp);
                 }
-                GetDocument().myWriter.WriteLine("~END_DATA_TAB");
+                if (cffftable.Count > 0) {
+                    GetDocument().myWriter.WriteLine("~END_DATA_TAB");
+                }
 
             }// end if
             return true;

@@ -154,7 +154,7 @@ namespace PTReportGenerator
                 // check the start of another keyword
                 // "32.1 - ..."
                 // "32.2 - ..."
-                if (LineRead.Trim().StartsWith("32"))
+                if (LineRead.Trim().StartsWith("32."))
                 {
                     if (Status == true)
                         break;

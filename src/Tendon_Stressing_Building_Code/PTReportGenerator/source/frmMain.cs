@@ -240,17 +240,21 @@ namespace PTReportGenerator
                    
                     Directory.SetCurrentDirectory(myOutDir);
                     ProcessBlocks(true);
-                    myProcess = Process.Start(GetDocument().ProgramFolder + "Report\\adptrgexe", "\"" + 
+                    myProcess = Process.Start(GetDocument().ProgramFolder + "Report\\adptrg.exe", "\"" + 
                         mySaveDialog.FileName + "\"");
                     myProcess.WaitForExit();
                     ReportView(mySaveDialog.FileName);
                     
                 }
-                catch 
+                catch (Exception ex)
                 {
+                    if (GetDocument().myWriter != null)
+                    {
+                        GetDocument().myWriter.Close();
+                    }
                     if (GetDocument().err_process_begin == "")
                     { 
-                        MessageBox.Show("Selected file is already open. Either close the file or choose another name."); 
+                        MessageBox.Show(ex is IOException ? "Selected file is already open. Either close the file or choose another name." : ex.Message); 
                     }
                     else
                     {  

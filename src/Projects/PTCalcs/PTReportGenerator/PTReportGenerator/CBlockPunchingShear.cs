@@ -324,11 +324,11 @@ namespace PTReportGenerator
                 splitLine = line.Split(delimiterChars1, StringSplitOptions.RemoveEmptyEntries);
                 if (splitLine.GetLength(0) == 1)
                 {
-                    GetDocument().myWriter.WriteLine(splitLine[0].Trim() + " ^ ^ ^ ^ ^ ^ ^ ^ ^");
+                    GetDocument().myWriter.WriteLine(splitLine[0].Trim() + " ^ ^ ^ ^ ^ ^ ^ ^ ^ ^");
                 }
                 else if (splitLine[1] == "Not")
                 {
-                    GetDocument().myWriter.WriteLine(splitLine[0].Trim() + " --- --- ^ ^ ^ ^ ^ ^");
+                    GetDocument().myWriter.WriteLine(splitLine[0].Trim() + " --- --- ^ ^ ^ ^ ^ ^ ^ ^");
                 }
                 else if (splitLine[1] == "****")
                 {

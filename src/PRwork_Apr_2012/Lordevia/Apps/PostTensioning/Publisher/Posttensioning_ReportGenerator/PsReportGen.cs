@@ -504,7 +504,7 @@ namespace PTReportGenerator
                   string tempLine = TextLines[TextCounter];
                   if (tempLine.Contains("SHstr"))
                   {
-                      TextLines.RemoveAt(TextCounter);
+                      TextLines.RemoveAt(TextCounter--);
                       continue;
                   }
               }
@@ -513,7 +513,7 @@ namespace PTReportGenerator
                   string tempLine = TextLines[TextCounter];
                   if (tempLine.Contains("BMstr"))
                   {
-                      TextLines.RemoveAt(TextCounter);
+                      TextLines.RemoveAt(TextCounter--);
                       continue;
                   }
               }
@@ -531,7 +531,7 @@ namespace PTReportGenerator
                   string tempLine = TextLines[TextCounter];
                   if (tempLine.Contains("Column/Support ID"))
                   {
-                      TextLines.RemoveAt(TextCounter);
+                      TextLines.RemoveAt(TextCounter--);
                       continue;
                   }
               }
@@ -566,7 +566,7 @@ namespace PTReportGenerator
                   string tempLine = TextLines[TextCounter];
                   if (tempLine.Contains("SHstr"))
                   {
-                      TextLines.RemoveAt(TextCounter);
+                      TextLines.RemoveAt(TextCounter--);
                       continue;
                   }
               }
@@ -575,7 +575,7 @@ namespace PTReportGenerator
                   string tempLine = TextLines[TextCounter];
                   if (tempLine.Contains("BMstr"))
                   {
-                      TextLines.RemoveAt(TextCounter);
+                      TextLines.RemoveAt(TextCounter--);
                       continue;
                   }
               }
@@ -593,7 +593,7 @@ namespace PTReportGenerator
                   string tempLine = TextLines[TextCounter];
                   if (tempLine.Contains("Column/Support ID"))
                   {
-                      TextLines.RemoveAt(TextCounter);
+                      TextLines.RemoveAt(TextCounter--);
                       continue;
                   }
               }
@@ -630,7 +630,7 @@ namespace PTReportGenerator
           {
             if(loadCombination.Draw)
             {
-              myProcess=Process.Start(GetDocument().ProgramFolder+"BuildSum.exe",GetDocument().PathName+"\\"+" /4");
+              myProcess=Process.Start(GetDocument().ProgramFolder+"BuildSum.exe","\""+GetDocument().PathName+"\\\\\" /4");
               myProcess.WaitForExit();
               if(myProcess!=null)
               {
