@@ -185,9 +185,7 @@ namespace PTReportGenerator
         
         public void WriteBlock1(List<string> DataLines)
         {
-            string[] strArray;
-            string[] strArray2 = new string[]{" "};
-            strArray = strArray2;
+            string[] strArray = new string[]{" "};
 
             if (!GetDocument().Sec_25)
             {
@@ -241,9 +239,7 @@ namespace PTReportGenerator
         
         public void WriteBlock2(List<string> DataLines)
         {
-            string[] strArray;
-            string[] strArray2 = new string[]{" "};
-            strArray = strArray2;
+            string[] strArray = new string[]{" "};
 
             if (!GetDocument().Sec_25)
             {
@@ -297,9 +293,7 @@ namespace PTReportGenerator
 
         public void WriteBlock3(List<string> DataLines)
         {
-            string[] strArray;
-            string[] strArray2 = new string[]{" "};
-            strArray = strArray2;
+            string[] strArray = new string[]{" "};
 
             if (!GetDocument().Sec_25)
             {

@@ -61,9 +61,6 @@ namespace PTReportGenerator
                 GeneralDataBlock.WriteBlankLine(1);
             }
 
-            //--------------------------------------------
-            // this is phase ii - no redistribution
-            //---------------------------------------------
             // section 32.1 - unbalanced - no redistribution
             if (GetDocument().Sec_32_1 == true)
             {
@@ -94,9 +91,6 @@ namespace PTReportGenerator
 
             }
 
-            //------------------------------------------------
-            // this is phase ii - redistribution
-            //-------------------------------------------------
             // section 32.2 - unbalanced - redistribution
             if (GetDocument().Sec_32_2 == true)
             {

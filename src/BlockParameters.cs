@@ -209,7 +209,7 @@ namespace PTReportGenerator
             //
             int mid = 0;
             string line="";
-            if(Math.IEEERemainder((double)DataLines.Count, 2) == 0)
+            if(Math.IEEERemainder(DataLines.Count, 2) == 0)
             {
                 mid = DataLines.Count / 2;
             }

@@ -431,7 +431,7 @@ namespace PTReportGenerator
         }
 
         public double ProcessBlockQuantities(){
-            double rebarTons = 0;
+            double rebarVolume = 0;
             string SecPrefixShort = "";
             string strFileName = "";
             string ScratchDir = GetDocument().ArgumentList[0].Trim() + "\\";
@@ -471,20 +471,20 @@ namespace PTReportGenerator
                         
                         if (GetDocument().Unit == "SI")
                         {
-                            rebarTons += Convert.ToDouble(words[6]) * (Convert.ToDouble(words[7]) / 1000000);
+                            rebarVolume += Convert.ToDouble(words[6]) * (Convert.ToDouble(words[7]) / 1000000);
                         }
                         if (GetDocument().Unit == "MKS")
                         {
-                            rebarTons += Convert.ToDouble(words[6]) / 100 * (Convert.ToDouble(words[7]) / 10000);
+                            rebarVolume += Convert.ToDouble(words[6]) / 100 * (Convert.ToDouble(words[7]) / 10000);
                         }
                         if (GetDocument().Unit == "US")
                         {
-                            rebarTons += Convert.ToDouble(words[6]) * (Convert.ToDouble(words[7]) / 144);
+                            rebarVolume += Convert.ToDouble(words[6]) * (Convert.ToDouble(words[7]) / 144);
                         }
                     }
                 }
             }
-            return rebarTons;
+            return rebarVolume;
         }
         // ---------------------------------------------------------------------------
         // --- Read a numerical rebar block of data from a specified input file.

@@ -253,34 +253,33 @@ namespace PTReportGenerator
                 ///////////////////////////////////////////////////////////////////////////
                 // Read other data
                 p = ReadDataBlock("geometry.dat", 20);
-                string[] stringSeparators1 = new string[] { " " };
 
-                words = p[0].Split(stringSeparators1, StringSplitOptions.RemoveEmptyEntries);
+                words = p[0].Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
                 nSpan = int.Parse(words[0]);
                 LeftCL = int.Parse(words[1]);
                 RightCL = int.Parse(words[2]);
 
                 p = ReadDataBlock("geometry.dat", 15);
-                words = p[0].Split(stringSeparators1, StringSplitOptions.RemoveEmptyEntries);
+                words = p[0].Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
                 StructuralSystem = int.Parse(words[0]);
 
-                words = p[1].Split(stringSeparators1, StringSplitOptions.RemoveEmptyEntries);
+                words = p[1].Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
                 Redistributed = int.Parse(words[3]);
 
                 /////////////////////////////////////////////////////////////////////////
                 // Read investigation parameters
                 p = ReadDataBlock("criteria.dat", 360);
-                words = p[0].Split(stringSeparators1, StringSplitOptions.RemoveEmptyEntries);
+                words = p[0].Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
                 reader = new StreamReader(ArgumentList[0] + "\\criteria.dat");
                 str = reader.ReadLine();
-                words2 = str.Split(stringSeparators1, StringSplitOptions.RemoveEmptyEntries);
+                words2 = str.Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
                 PTMode = int.Parse(words2[2]);
                 reader.Close();
 
                 if (PTMode == 1)
                 {
                     p = ReadDataBlock("criteria.dat", 325);
-                    words = p[0].Split(stringSeparators1, StringSplitOptions.RemoveEmptyEntries);
+                    words = p[0].Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
                     EffectiveForce = int.Parse(words[0]);
                 }
 
@@ -288,26 +287,26 @@ namespace PTReportGenerator
                 {
                     reader = new StreamReader(ArgumentList[0] + "\\recycle.int");
                     str = reader.ReadLine();
-                    words2 = str.Split(stringSeparators1, StringSplitOptions.RemoveEmptyEntries);
+                    words2 = str.Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
                     ModeRC = int.Parse(words2[1]);
                     reader.Close();
                 }
 
                 p = ReadDataBlock("loading.dat", 200);
-                words = p[0].Split(stringSeparators1, StringSplitOptions.RemoveEmptyEntries);
+                words = p[0].Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
                 SkipLiveLoad = int.Parse(words[0]);
 
                 // Include Lateral
                 if (System.IO.File.Exists(ArgumentList[0] + "\\" + ArgumentList[1] + ".lat"))
                 {
                     p = ReadDataBlock(ArgumentList[1] + ".lat", 100);
-                    words = p[0].Split(stringSeparators1, StringSplitOptions.RemoveEmptyEntries);
+                    words = p[0].Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
                     IncludeLateral = int.Parse(words[1]);
                 }
 
                 /// Read Effective compression block width for Meyerhof yielding line
                 p = ReadDataBlock("geometry.dat", 20);
-                words = p[2].Split(stringSeparators1, StringSplitOptions.RemoveEmptyEntries);
+                words = p[2].Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
                 EffectiveWidth = int.Parse(words[3]);
 
                 //Read the load combination names
@@ -567,10 +566,10 @@ namespace PTReportGenerator
                 LoadCombinations.Add(NewCombo);
             }
             sr.Close();
-            CLoadCombination LCCa = new CLoadCombination();
-            LCCa.Name = "Envelope";
-            LCCa.Category = "Envelope";
-            LoadCombinations.Add(LCCa);
+            CLoadCombination EnvelopeCombo = new CLoadCombination();
+            EnvelopeCombo.Name = "Envelope";
+            EnvelopeCombo.Category = "Envelope";
+            LoadCombinations.Add(EnvelopeCombo);
         }
         private void ReadInvestigationMode()
         {

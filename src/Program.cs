@@ -27,9 +27,7 @@ namespace PTReportGenerator
 
         public static CDoc CreateNewDocument(string[] ArgList)
         {
-            CDoc NewDocument = new CDoc(ArgList);
-
-            return NewDocument;
+            return new CDoc(ArgList);
         }
     }
 }

@@ -571,14 +571,14 @@ namespace PTReportGenerator
             string strLat = "";
             string strLatSec = "";
             string strITItem = "888";
-            string strADB;
+            string strLatFile;
             string strLine = "";
-            strADB = "";
-            strADB = GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + ".lat";
-            if (!File.Exists(strADB)) return;
+            strLatFile = "";
+            strLatFile = GetDocument().ArgumentList[0] + "\\" + GetDocument().ArgumentList[1] + ".lat";
+            if (!File.Exists(strLatFile)) return;
             if (GetDocument().IncludeLateral == 0) return;
             int i = 0;
-            var reader = new StreamReader(strADB);
+            var reader = new StreamReader(strLatFile);
             while (!reader.EndOfStream)
             {
                 strLine = reader.ReadLine();

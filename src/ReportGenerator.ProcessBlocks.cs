@@ -758,10 +758,7 @@ namespace PTReportGenerator
             string filename = "";
             filename = GetDocument().ArgumentList[0] + "\\ptfrc3.dat";
             if (!File.Exists(filename)) return false;
-            string myFileName = filename;
-            StreamReader calcsFile = new StreamReader(myFileName);
-            List<string> tempString = new List<string>();
-            tempString.Clear();
+            StreamReader calcsFile = new StreamReader(filename);
 
             string block_header = "";
             string block_name = "";

@@ -30,8 +30,8 @@ namespace PTReportGenerator {
             StreamReader file = new StreamReader(inputFile);
             string curLine = "";
             string searchString = "";
-            List<string> cffftable = new List<string>();
-            List<string> bmwtable = new List<string>();
+            List<string> meshTable = new List<string>();
+            List<string> isoTable = new List<string>();
 
             while (!file.EndOfStream) {
                 curLine = file.ReadLine();
@@ -42,7 +42,7 @@ namespace PTReportGenerator {
                 searchString = "Conc-V*D";
                 if (curLine.Contains(searchString)) {
                     searchString = "RSPAN_";
-                    string bmw = "ISO_";
+                    string iso = "ISO_";
                     string mesh = "MESH_";
                     curLine = file.ReadLine();
                     curLine = file.ReadLine();
@@ -56,22 +56,22 @@ namespace PTReportGenerator {
                             temp[10] = " BOT ";
                         }
 
-                        if (curLine.Contains(bmw)) {
-                            if (bmwtable.Count == 0) {
-                                bmwtable.Add("~DATA_TAB");
-                                bmwtable.Add(" ");
-                                bmwtable.Add("000");
-                                bmwtable.Add("8");
-                                bmwtable.Add("7  9 11 11 11 11 11 11");
-                                bmwtable.Add("Span Location From Quantity Size Cover Length Area");
+                        if (curLine.Contains(iso)) {
+                            if (isoTable.Count == 0) {
+                                isoTable.Add("~DATA_TAB");
+                                isoTable.Add(" ");
+                                isoTable.Add("000");
+                                isoTable.Add("8");
+                                isoTable.Add("7  9 11 11 11 11 11 11");
+                                isoTable.Add("Span Location From Quantity Size Cover Length Area");
                                 if (GetDocument().Unit == "SI") {
-                                    bmwtable.Add("-- -- m -- -- mm m mm2");
+                                    isoTable.Add("-- -- m -- -- mm m mm2");
                                 }
                                 if (GetDocument().Unit == "US") {
-                                    bmwtable.Add("-- -- ft -- -- in ft in2");   
+                                    isoTable.Add("-- -- ft -- -- in ft in2");   
                                 }
                                 if (GetDocument().Unit == "MKS") {
-                                    bmwtable.Add("-- -- m -- -- cm m cm2");
+                                    isoTable.Add("-- -- m -- -- cm m cm2");
                                 }
 
                             }
@@ -93,26 +93,26 @@ namespace PTReportGenerator {
                             outBuffer += Convert.ToDouble(temp[30]).ToString(".00");
                             outBuffer += " ";
                             outBuffer += tempA.ToString(".00");
-                            bmwtable.Add(outBuffer);
+                            isoTable.Add(outBuffer);
 
                         }
                         if (curLine.Contains(mesh)) {
                             //Distributed bars in mesh
-                            if (cffftable.Count == 0) {
-                                cffftable.Add("~DATA_TAB");
-                                cffftable.Add(" ");
-                                cffftable.Add("000");
-                                cffftable.Add("8");
-                                cffftable.Add("7  9 11 11 11 11 11 11");
-                                cffftable.Add("Span Location From Spacing Size Cover Length Area");
+                            if (meshTable.Count == 0) {
+                                meshTable.Add("~DATA_TAB");
+                                meshTable.Add(" ");
+                                meshTable.Add("000");
+                                meshTable.Add("8");
+                                meshTable.Add("7  9 11 11 11 11 11 11");
+                                meshTable.Add("Span Location From Spacing Size Cover Length Area");
                                 if (GetDocument().Unit == "SI") {
-                                    cffftable.Add("-- -- m mm -- mm m mm2");
+                                    meshTable.Add("-- -- m mm -- mm m mm2");
                                 }
                                 if (GetDocument().Unit == "US") {
-                                    cffftable.Add("-- -- ft in -- in ft in2");
+                                    meshTable.Add("-- -- ft in -- in ft in2");
                                 }
                                 if (GetDocument().Unit == "MKS") {
-                                    cffftable.Add("-- -- m cm -- cm m cm2");
+                                    meshTable.Add("-- -- m cm -- cm m cm2");
                                 }
                             }
 
@@ -134,7 +134,7 @@ namespace PTReportGenerator {
                             outBuffer += " ";
                             outBuffer += tempC.ToString(".00");
                             outBuffer += " ";
-                            cffftable.Add(outBuffer);
+                            meshTable.Add(outBuffer);
                         }
                         curLine = file.ReadLine();
 
@@ -153,10 +153,10 @@ namespace PTReportGenerator {
                 GeneralDataBlock.WriteTextBlock(holder);
                 holder.Clear();
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 10, 0, 0, 0, 0);
-                foreach (string temp in bmwtable) {
+                foreach (string temp in isoTable) {
                     GetDocument().myWriter.WriteLine(temp);
                 }
-                if (bmwtable.Count > 0) {
+                if (isoTable.Count > 0) {
                     GetDocument().myWriter.WriteLine("~END_DATA_TAB");
                 }
             }
@@ -171,10 +171,10 @@ namespace PTReportGenerator {
                 GeneralDataBlock.WriteTextBlock(holder);
                 holder.Clear();
                 GeneralDataBlock.WriteFontStyleBlock(GetDocument().FontName, 10, 0, 0, 0, 0);
-                foreach (string temp in cffftable) {
+                foreach (string temp in meshTable) {
                     GetDocument().myWriter.WriteLine(temp);
                 }
-                if (cffftable.Count > 0) {
+                if (meshTable.Count > 0) {
                     GetDocument().myWriter.WriteLine("~END_DATA_TAB");
                 }
 
@@ -204,9 +204,9 @@ namespace PTReportGenerator {
                         string[] temp = curLine.Split(' ');
                         double quantity = Convert.ToDouble(temp[18]);
 
-                        string bmw = "ISO_";
+                        string iso = "ISO_";
 
-                        if (curLine.Contains(bmw)) {
+                        if (curLine.Contains(iso)) {
                             //Isolated bars
                             GetDocument().BaseRWeight += (quantity * Convert.ToDouble(temp[36])) * Convert.ToDouble(temp[30]);
                         } else {

@@ -151,7 +151,7 @@ namespace PTReportGenerator
 				GetDocument().CONCISEv_Moments = true;
 				for (int i = 0; i < GetDocument().LoadCombinations.Count; i++)
 				{
-					CLoadCombination loadCombo = (CLoadCombination) GetDocument().LoadCombinations[i];
+					CLoadCombination loadCombo = GetDocument().LoadCombinations[i];
 					if (myTargetTree.Nodes.Find (loadCombo.Name, true).Length > 0)
 					{
 							loadCombo.Draw = true;
@@ -171,7 +171,7 @@ namespace PTReportGenerator
 				GetDocument().CONCISEv_Stress = true;
 				for (int i = 0; i < GetDocument().LoadCombinations.Count; i++)
 				{
-					CLoadCombination loadCombo = (CLoadCombination) GetDocument().LoadCombinations[i];
+					CLoadCombination loadCombo = GetDocument().LoadCombinations[i];
 					if (myTargetTree.Nodes.Find (loadCombo.Name, true).Length > 0)
 					{
 							loadCombo.Draw = true;
@@ -546,7 +546,7 @@ namespace PTReportGenerator
 
 				for (int i = 0; i < GetDocument().LoadCombinations.Count; i++)
 				{
-					CLoadCombination loadCombo = (CLoadCombination) GetDocument().LoadCombinations[i];
+					CLoadCombination loadCombo = GetDocument().LoadCombinations[i];
 
 					if (myTargetTree.Nodes.Find (loadCombo.Name, true).Length > 0)
 					{

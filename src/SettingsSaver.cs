@@ -357,14 +357,12 @@ namespace PTReportGenerator
                 path = di1.FullName + "\\ReportSettings.xml";
             }
 
-            string cachedFile = path;
-
             XmlDocument xDoc = new XmlDocument();
             xDoc.XmlResolver = null;
-            xDoc.Load(cachedFile);
+            xDoc.Load(path);
             XmlNodeList xUserSettingIndex = xDoc.GetElementsByTagName("USER_SETTING");
 
-            XmlTextWriter XmlWtr = new XmlTextWriter(cachedFile, null);
+            XmlTextWriter XmlWtr = new XmlTextWriter(path, null);
             XmlWtr.Formatting = Formatting.Indented;
             XmlWtr.WriteStartElement("ROOT");
 
